@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonCloseCustomAd : MonoBehaviour
+{
+    void OnMouseDown()
+    {
+        this.transform.parent.gameObject.GetComponent<CustomAdController>().Show(false);
+    }
+}
