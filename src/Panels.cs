@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 
 /// <summary>
@@ -12,5 +11,6 @@ public enum Panels
     Menu,
     Roulette,
     Customize,
-    BuyStars
+    BuyStars,
+    Shop
 }

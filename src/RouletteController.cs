@@ -1,8 +1,14 @@
 using System;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
+
+/// <summary>
+/// All four delegates share the EventHandler shape and carry plain EventArgs.
+/// </summary>
+public delegate void RouletteFinishEventHandler(object sender, EventArgs e);
+public delegate void WatchFinishEventHandler(object sender, EventArgs e);
+public delegate void OnSwipeEventHandler(object sender, EventArgs e);
 
 /// <summary>
 /// Prize wheel. A trigger collider counts segments as they pass, and OptionSelecter holds the

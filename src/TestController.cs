@@ -16,7 +16,7 @@ public class TestController : MonoBehaviour
             new InAppPurchases {Id = "com.melvotix.com",  Type = ProductType.Consumable, Price = 2.0f, PurchaseAmount = 200},
         };
         GameConfig.Game.Start();
-        GameConfig.Game.ProductsList = ProductsList;
+        GameConfig.Game.EnablePurchase(ProductsList);
         GameConfig.Game.OnReciveNotificationRewarded += OnReciveNotificationRewarded_event;
         GameConfig.Game.OnReciveNotificationRateUs += OnReciveNotificationRateUs_event;
     }
