@@ -81,12 +81,14 @@ public static class GameScene
         canvas.LevelText = Add<Text>("Level", canvas.ResultPanel.transform);
         canvas.LevelBarGameObject = Add<Animator>("LevelBarObject", canvas.ResultPanel.transform).gameObject;
         canvas.LevelBar = Add<Image>("LevelBar", canvas.LevelBarGameObject.transform);
+        canvas.LevelBar.fillAmount = 0;
         canvas.LevelBarIcon = Add<Image>("LevelBarIcon", canvas.LevelBarGameObject.transform);
 
         var watch = Add<WatchController>("Watch", ui);
         watch.gameObject.AddComponent<Image>();
         watch.gameObject.AddComponent<Animator>();
         watch.WatchImage = Add<Image>("WatchImage", watch.transform);
+        watch.WatchImage.fillAmount = 0;
         new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
         AddButtons(clicks, buttons);
     }

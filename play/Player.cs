@@ -43,6 +43,10 @@ public class Player
         {
             Console.WriteLine(Usage);
         }
+        catch (System.Reflection.TargetInvocationException e)
+        {
+            Debug.LogError(e.InnerException);
+        }
     }
 
     private bool Command(string name, string[] args)
@@ -194,16 +198,17 @@ public class Player
         {
             Console.WriteLine("text " + text.gameObject.name + ": " + text.text);
         }
-        var panels = new[] { "ResultPanel", "MenuPanel", "RoulettePanel", "CustomizePanel", "BuyStarsPanel" };
-        Console.WriteLine("open panels: " + string.Join(" ", panels.Where(p => GameObject.Find(p).GetComponent<Animator>().GetBool(p == "ResultPanel" ? "Appear" : "Open"))));
         Console.WriteLine("disabled buttons: " + string.Join(" ", Buttons.Where(b => !b.Value.interactable).Select(b => b.Key)));
-        var watch = GameObject.Find("WatchImage");
-        if (watch != null)
+        if (GameController.Instance != null)
         {
+            var panels = new[] { "ResultPanel", "MenuPanel", "RoulettePanel", "CustomizePanel", "BuyStarsPanel" };
+            Console.WriteLine("open panels: " + string.Join(" ", panels.Where(p => GameObject.Find(p).GetComponent<Animator>().GetBool(p == "ResultPanel" ? "Appear" : "Open"))));
+            var watch = GameObject.Find("WatchImage").GetComponent<Image>();
             Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "level bar {0:0.00}, watch {1:0.00}{2}", GameObject.Find("LevelBar").GetComponent<Image>().fillAmount,
-                watch.GetComponent<Image>().fillAmount, watch.GetComponent<Image>().color.a == 0 ? " (hidden)" : ""));
+                watch.fillAmount, watch.color.a == 0 ? " (hidden)" : ""));
             Console.WriteLine("stars " + GameData.Instance.Starts + ", score " + GameController.Instance.CurrentGameMode.LatestScore
-                + ", mode " + GameData.Instance.CurrentMode + ", ball " + GameData.Instance.CurrentBall.ImageBall.name + ", target " + GameData.Instance.CurrentObjetive.ImageObjetive.name);
+                + ", mode " + GameData.Instance.CurrentMode + ", ball " + GameData.Instance.CurrentBall.ImageBall.name + ", target " + GameData.Instance.CurrentObjetive.ImageObjetive.name
+                + ", sound button " + GameObject.Find("SoundButton").GetComponent<Image>().sprite.name);
         }
         if (MNPopup.Current != null)
         {

@@ -11,7 +11,7 @@ public class MNPopup
 {
     public delegate void MNPopupAction();
 
-    private static readonly List<MNPopup> open = new List<MNPopup>();
+    private static List<MNPopup> open = new List<MNPopup>();
 
     private readonly List<KeyValuePair<string, MNPopupAction>> buttons = new List<KeyValuePair<string, MNPopupAction>>();
     private MNPopupAction dismissListener;

@@ -69,7 +69,7 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public class RewardBasedVideoAd : FullScreenAd
     {
-        private static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
+        private static RewardBasedVideoAd instance = new RewardBasedVideoAd();
 
         private RewardBasedVideoAd() : base("rewarded video")
         {

@@ -79,9 +79,9 @@ namespace UnityEngine
             public WWW Download;
         }
 
-        internal static readonly List<GameObject> Scene = new List<GameObject>();
-        private static readonly List<Routine> Routines = new List<Routine>();
-        private static readonly List<Object> ToDestroy = new List<Object>();
+        internal static List<GameObject> Scene = new List<GameObject>();
+        private static List<Routine> Routines = new List<Routine>();
+        private static List<Object> ToDestroy = new List<Object>();
         private static List<Action> NextFrameActions = new List<Action>();
         private static bool Loaded;
         private static int FrameCount;

@@ -32,7 +32,7 @@ namespace UnityEngine
     /// </summary>
     public static class Resources
     {
-        private static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
+        private static Dictionary<string, Object> Assets = new Dictionary<string, Object>();
 
         public static Object Load(string path)
         {
@@ -171,7 +171,7 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            _download = url.StartsWith("file:") ? Task.Run(() => File.ReadAllBytes(new Uri(url).LocalPath)) : Http.GetByteArrayAsync(url);
+            _download = url.StartsWith("file:") ? Task.FromResult(File.ReadAllBytes(new Uri(url).LocalPath)) : Http.GetByteArrayAsync(url);
         }
 
         public bool isDone
