@@ -69,7 +69,7 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public class RewardBasedVideoAd : FullScreenAd
     {
-        private static RewardBasedVideoAd instance = new RewardBasedVideoAd();
+        private static RewardBasedVideoAd instance;
 
         private RewardBasedVideoAd() : base("rewarded video")
         {
@@ -77,7 +77,7 @@ namespace GoogleMobileAds.Api
 
         public static RewardBasedVideoAd Instance
         {
-            get { return instance; }
+            get { return instance ?? (instance = new RewardBasedVideoAd()); }
         }
 
         public event EventHandler<EventArgs> OnAdRewarded;

@@ -1,0 +1,100 @@
+// Test helpers: a clean state for each test, the scene as the start builds it, and what the
+// game printed.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    private readonly TextWriter Console0 = Console.Out;
+    private readonly StringWriter Output = new StringWriter();
+    protected readonly string SaveFolder = Directory.CreateTempSubdirectory().FullName;
+    protected Player Player;
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveFolder);
+        Environment.SetEnvironmentVariable("REMOTE_CONFIG", null);
+        Console.SetOut(Output);
+    }
+
+    private static readonly List<KeyValuePair<FieldInfo, object>> StaticState = new List<KeyValuePair<FieldInfo, object>>();
+
+    /// <summary>
+    /// The static state of the game and the stand-ins as it is before anything has run.
+    /// </summary>
+    static GameTest()
+    {
+        foreach (var type in typeof(GameController).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+        {
+            RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+            foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+            {
+                StaticState.Add(new KeyValuePair<FieldInfo, object>(field, field.GetValue(null)));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Puts the static state back as it was before anything ran (singletons, counters, the
+    /// stand-ins' lists), then starts the scene as play/ does.
+    /// </summary>
+    protected Player Start(bool test = false)
+    {
+        foreach (var pair in StaticState)
+        {
+            (pair.Value as IList)?.Clear();
+            (pair.Value as IDictionary)?.Clear();
+            if (!pair.Key.IsInitOnly)
+            {
+                pair.Key.SetValue(null, pair.Value);
+            }
+        }
+        return Player = new Player(test);
+    }
+
+    /// <summary>
+    /// Runs the typed commands and gives what they printed.
+    /// </summary>
+    protected string Run(params string[] lines)
+    {
+        var before = Output.ToString().Length;
+        foreach (var line in lines)
+        {
+            Player.Run(line);
+        }
+        return Output.ToString().Substring(before);
+    }
+
+    protected string Printed
+    {
+        get { return Output.ToString(); }
+    }
+
+    protected static int Count(string text, string part)
+    {
+        return text.Split(part).Length - 1;
+    }
+
+    /// <summary>
+    /// A remote config file served as the fetched values.
+    /// </summary>
+    protected void RemoteConfig(string json)
+    {
+        var file = Path.Combine(SaveFolder, "remote.json");
+        File.WriteAllText(file, json);
+        Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(Console0);
+    }
+}
