@@ -171,15 +171,22 @@ public class Player
     }
 
     /// <summary>
-    /// Lifts the ball above the target, lowers it onto the target DX right of its centre over two
-    /// frames, then it falls into the target.
+    /// The ball in flight rises for a quarter of a second, as a real throw takes that long to
+    /// reach the target; then the start lifts it above the target and lowers it onto the target
+    /// DX right of its centre over two frames, and it falls into the target.
     /// </summary>
-    private static void Hit(float dx)
+    private void Hit(float dx)
     {
         var ball = BallInFlight();
-        var target = GameObject.FindGameObjectWithTag("Objetive");
-        if (ball == null || target == null)
+        if (ball == null)
         {
+            return;
+        }
+        Wait(0.25f);
+        var target = GameObject.FindGameObjectWithTag("Objetive");
+        if (!ball.activeSelf || target == null)
+        {
+            Console.WriteLine("the ball is gone");
             return;
         }
         ball.transform.position = target.transform.position + new Vector3(dx, 1, 0);
