@@ -79,6 +79,9 @@ namespace UnityEngine
             _parameters[name] = value;
         }
 
+        /// <summary>
+        /// For the start, which shows the open panels.
+        /// </summary>
         public bool GetBool(string name)
         {
             return _parameters.TryGetValue(name, out var value) && value;
