@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,6 +16,8 @@ public abstract class GameTest : IDisposable
 {
     private readonly TextWriter Console0 = Console.Out;
     private readonly StringWriter Output = new StringWriter();
+    private readonly TextWriter Writer;
+    private int Starts;
     protected readonly string SaveFolder = Directory.CreateTempSubdirectory().FullName;
     protected Player Player;
 
@@ -22,7 +25,8 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveFolder);
         Environment.SetEnvironmentVariable("REMOTE_CONFIG", null);
-        Console.SetOut(Output);
+        Writer = TextWriter.Synchronized(Output);
+        Console.SetOut(Writer);
     }
 
     private static readonly List<KeyValuePair<FieldInfo, object>> StaticState = new List<KeyValuePair<FieldInfo, object>>();
@@ -44,7 +48,8 @@ public abstract class GameTest : IDisposable
 
     /// <summary>
     /// Puts the static state back as it was before anything ran (singletons, counters, the
-    /// stand-ins' lists), then starts the scene as play/ does.
+    /// stand-ins' lists), then starts the scene as play/ does, and waits for the game's Firebase
+    /// continuation, which prints from a pool thread.
     /// </summary>
     protected Player Start(bool test = false)
     {
@@ -57,7 +62,10 @@ public abstract class GameTest : IDisposable
                 pair.Key.SetValue(null, pair.Value);
             }
         }
-        return Player = new Player(test);
+        Player = new Player(test);
+        Starts++;
+        Assert.True(SpinWait.SpinUntil(() => Count(Printed, "GameLog - FirebaseAnalytics OK") == Starts, 5000));
+        return Player;
     }
 
     /// <summary>
@@ -65,17 +73,23 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected string Run(params string[] lines)
     {
-        var before = Output.ToString().Length;
+        var before = Printed.Length;
         foreach (var line in lines)
         {
             Player.Run(line);
         }
-        return Output.ToString().Substring(before);
+        return Printed.Substring(before);
     }
 
     protected string Printed
     {
-        get { return Output.ToString(); }
+        get
+        {
+            lock (Writer)
+            {
+                return Output.ToString();
+            }
+        }
     }
 
     protected static int Count(string text, string part)

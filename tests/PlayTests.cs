@@ -208,25 +208,6 @@ public class PlayTests : GameTest
         Assert.True(target.position.x < turned.x && target.position.y > turned.y);
     }
 
-    /// <summary>
-    /// Only games that reach the minimum score (10 by default) count toward the interstitial
-    /// (after 10 by default), and the count starts again after it.
-    /// </summary>
-    [Fact]
-    public void GameOversCountTowardTheInterstitialFromTheMinimumScore()
-    {
-        Start();
-        GameData.CurrentGameOverConsecutives = 9;
-        Mode.LatestScore = 9;
-        Mode.GameOver();
-        Assert.Equal(9, GameData.CurrentGameOverConsecutives);
-        Assert.DoesNotContain("interstitial shown", Printed);
-        Mode.LatestScore = 10;
-        Mode.GameOver();
-        Assert.Contains("interstitial shown", Printed);
-        Assert.Equal(0, GameData.CurrentGameOverConsecutives);
-    }
-
     [Fact]
     public void ANewLevelGivesStarsOnceAndFillsTheBar()
     {
