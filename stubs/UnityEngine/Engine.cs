@@ -118,7 +118,8 @@ namespace UnityEngine
             var actions = NextFrameActions;
             NextFrameActions = new List<Action>();
             actions.ForEach(action => action());
-            foreach (var behaviour in LiveBehaviours())
+            var behaviours = LiveBehaviours();
+            foreach (var behaviour in behaviours)
             {
                 if (!behaviour.Started && behaviour.gameObject.activeInHierarchy)
                 {
@@ -129,7 +130,7 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (var behaviour in LiveBehaviours())
+            foreach (var behaviour in behaviours)
             {
                 if (behaviour.Started && behaviour.gameObject.activeInHierarchy)
                 {
