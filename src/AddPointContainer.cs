@@ -58,9 +58,11 @@ public class AddPointContainer
         temp.Prefab.transform.SetParent(parent);
         var text = temp.Prefab.GetComponent<Text>();
         text.text = "+"+ point.ToString();
-        // Only scores of 2 or more set the font size to 150.
+        // Scores of 2 or more show at font size 150, the others at the prefab's size.
         if (point >= 2)
             text.fontSize = 150;
+        else
+            text.fontSize = PrefabManager.GetPointAnimation().GetComponent<Text>().fontSize;
 
         temp.Prefab.GetComponent<Animator>().SetTrigger("Anim");
         return temp;

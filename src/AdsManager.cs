@@ -110,6 +110,7 @@ public class AdsManager
            if (MyBannerView != null)
            {
                MyBannerView.Destroy();
+               MyBannerView = null;
            }
        }
     }
@@ -162,6 +163,10 @@ public class AdsManager
     /// </summary>
 	public void LoadInterstitial()
     {
+        if (MyInterstitialVideo != null)
+        {
+            MyInterstitialVideo.Destroy();
+        }
         MyInterstitialVideo = new InterstitialAd(Constants.adUnitIdInterstitial);
         MyInterstitialVideo.LoadAd(new AdRequest.Builder().Build());
         MyInterstitialVideo.OnAdFailedToLoad += Interestial_OnAdFailedToLoad;

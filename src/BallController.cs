@@ -106,11 +106,10 @@ public class BallController : MonoBehaviour
         Color ballColor = _ballRenderer.color;
         ballColor.a = 1.0f;
         _ballRenderer.color = ballColor;
-        // Puts the ball back at the launch spot with its starting scale.
+        // Puts the ball back at the launch spot with its starting scale and no rotation.
         gameObject.transform.position = new Vector3(0.0f, -4.2f, 0.0f);
         gameObject.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-        // All-zero quaternion is used as the rotation here.
-        gameObject.transform.rotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+        gameObject.transform.rotation = Quaternion.identity;
     }
     /// <summary>
     /// Corrutina que lanza la bola indicando su direccion

@@ -399,8 +399,8 @@ public class CanvasController : MonoBehaviour, ICanvas
         GameDelegate.PlayGame();
         GameDelegate.PauseGame();
 
-        // Item wins close the panel after 3 seconds; a star win keeps the roulette open so the
-        // player can spin again.
+        // Item wins close the roulette after 3 seconds, if it is still the open panel; a star win
+        // keeps the roulette open so the player can spin again.
         if (result != RouletteResults.StarsX200)
         {
             StartCoroutine(FinishRoulette());
@@ -414,7 +414,10 @@ public class CanvasController : MonoBehaviour, ICanvas
     private IEnumerator FinishRoulette()
     {
         yield return new WaitForSeconds(3f);
-        CloseCurrentPanel();
+        if (CurrentPanelOpen == Panels.Roulette)
+        {
+            CloseCurrentPanel();
+        }
     }
 
     /// <summary>

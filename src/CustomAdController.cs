@@ -17,7 +17,12 @@ public class CustomAdController : MonoBehaviour
             using (WWW www = new WWW(ImageUrl))
             {
                 yield return www;
-                ImageAd.GetComponent<SpriteRenderer>().sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), 100);
+                if (!string.IsNullOrEmpty(www.error))
+                {
+                    yield break;
+                }
+                Texture2D texture = www.texture;
+                ImageAd.GetComponent<SpriteRenderer>().sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
                 Debug.Log("GameLog - Finish Load Custom Ad ");
                 if (ShowRequest)
                 {

@@ -385,10 +385,10 @@ public class GameData
 		get {
             if (System.IO.File.Exists(Application.persistentDataPath + "/kys.dat")) {
                 BinaryFormatter _bf = new BinaryFormatter();
-                System.IO.FileStream _file = System.IO.File.Open(Application.persistentDataPath + "/kys.dat", System.IO.FileMode.Open);
-                PersistentData _newData = (PersistentData)_bf.Deserialize(_file);
-                _file.Close();
-                return _newData;
+                using (System.IO.FileStream _file = System.IO.File.Open(Application.persistentDataPath + "/kys.dat", System.IO.FileMode.Open))
+                {
+                    return (PersistentData)_bf.Deserialize(_file);
+                }
             }
 				return GetInitialData();
 		}

@@ -45,14 +45,17 @@ public class StarContainer
                 break;
             }
         }
-        ListPreLoadStar.Remove(temp);
-        ListPreLoadStar.Insert(ListPreLoadStar.Count, temp);
+        if (temp != null)
+        {
+            ListPreLoadStar.Remove(temp);
+            ListPreLoadStar.Insert(ListPreLoadStar.Count, temp);
+        }
         return temp;
     }
 
     /// <summary>
-    /// The star is free again at once, but it only leaves its parent a second later. A Use within
-    /// that second can get a star that is then unparented.
+    /// The star is free again at once, but it only leaves its parent a second later, and only if
+    /// no Use has taken it again by then.
     /// </summary>
     public void Release(GameObject star)
     {
@@ -77,7 +80,10 @@ public class StarContainer
     IEnumerator ResetStar(PrefabStarObject star)
     {
         yield return new WaitForSeconds(1f);
-        star.Prefab.transform.parent = null;
+        if (star.IsAvailable)
+        {
+            star.Prefab.transform.parent = null;
+        }
     }
 
     /// <summary>

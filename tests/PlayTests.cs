@@ -161,6 +161,13 @@ public class PlayTests : GameTest
         Assert.Equal(102, GameData.Instance.Starts);
         GameController.Instance.AddPoints(2, true);
         Assert.Equal(103, GameData.Instance.Starts);
+
+        for (var i = 0; i < 5; i++)
+        {
+            StarContainer.Instance.Use();
+        }
+        Assert.Null(StarContainer.Instance.Use());
+        StarContainer.Instance.ResetAll();
     }
 
     [Fact]

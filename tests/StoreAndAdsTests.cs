@@ -54,6 +54,9 @@ public class StoreAndAdsTests : GameTest
         Assert.True(GameData.Instance.NoAds);
         Assert.Contains("[ads] banner gone", noAds);
         Assert.Equal(2600, GameData.Instance.Starts);
+        var before = Printed.Length;
+        AdsManager.Build.RequestBanner(true);
+        Assert.Contains("[ads] banner shown", Printed.Substring(before));
     }
 
     /// <summary>

@@ -112,6 +112,13 @@ namespace GoogleMobileAds.Api
         {
             Load(adUnitId);
         }
+
+        /// <summary>
+        /// Frees the ad; the stand-in holds nothing to free.
+        /// </summary>
+        public void Destroy()
+        {
+        }
     }
 
     /// <summary>

@@ -169,14 +169,29 @@ namespace UnityEngine
         private static readonly HttpClient Http = new HttpClient();
         private readonly Task<byte[]> _download;
 
+        /// <summary>
+        /// A file: URL is read before it returns; a file that cannot be read fails the download.
+        /// </summary>
         public WWW(string url)
         {
-            _download = url.StartsWith("file:") ? Task.FromResult(File.ReadAllBytes(new Uri(url).LocalPath)) : Http.GetByteArrayAsync(url);
+            _download = url.StartsWith("file:") ? new Task<byte[]>(() => File.ReadAllBytes(new Uri(url).LocalPath)) : Http.GetByteArrayAsync(url);
+            if (_download.Status == TaskStatus.Created)
+            {
+                _download.RunSynchronously();
+            }
         }
 
         public bool isDone
         {
             get { return _download.IsCompleted; }
+        }
+
+        /// <summary>
+        /// Why the download failed, or null.
+        /// </summary>
+        public string error
+        {
+            get { return _download.IsFaulted ? _download.Exception.InnerException.Message : null; }
         }
 
         /// <summary>
