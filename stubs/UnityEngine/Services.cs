@@ -174,10 +174,15 @@ namespace UnityEngine
         /// </summary>
         public WWW(string url)
         {
-            _download = url.StartsWith("file:") ? new Task<byte[]>(() => File.ReadAllBytes(new Uri(url).LocalPath)) : Http.GetByteArrayAsync(url);
-            if (_download.Status == TaskStatus.Created)
+            if (url.StartsWith("file:"))
             {
-                _download.RunSynchronously();
+                var read = new Task<byte[]>(() => File.ReadAllBytes(new Uri(url).LocalPath));
+                read.RunSynchronously();
+                _download = read;
+            }
+            else
+            {
+                _download = Http.GetByteArrayAsync(url);
             }
         }
 
