@@ -169,17 +169,17 @@ public class AdsManager
         }
         MyInterstitialVideo = new InterstitialAd(Constants.adUnitIdInterstitial);
         MyInterstitialVideo.LoadAd(new AdRequest.Builder().Build());
-        MyInterstitialVideo.OnAdFailedToLoad += Interestial_OnAdFailedToLoad;
-        MyInterstitialVideo.OnAdClosed += Interestial_OnAdClosed;
+        MyInterstitialVideo.OnAdFailedToLoad += Interstitial_OnAdFailedToLoad;
+        MyInterstitialVideo.OnAdClosed += Interstitial_OnAdClosed;
 
 	}
 
-	void Interestial_OnAdFailedToLoad (object sender, AdFailedToLoadEventArgs e)
+	void Interstitial_OnAdFailedToLoad (object sender, AdFailedToLoadEventArgs e)
     {
 		LoadInterstitial();
 	}
 
-	void Interestial_OnAdClosed (object sender, System.EventArgs e)
+	void Interstitial_OnAdClosed (object sender, System.EventArgs e)
     {
 		LoadInterstitial();
 	}

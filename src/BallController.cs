@@ -12,7 +12,7 @@ public class BallController : MonoBehaviour
     private Animator _ballAnimator;
     private Rigidbody2D _ballRigidbody;
     private AudioSource _audioSource;
-    private Vector3 RequiereForce;
+    private Vector3 RequiredForce;
     public bool ReadyToImpact { get; set; }
     public bool DoublePoint { get; set; }
     public bool IsShooted { get; set; }
@@ -122,8 +122,8 @@ public class BallController : MonoBehaviour
         float YaxisForce = 12.3f;
         // Horizontal input is scaled by 3.5 while vertical speed is fixed; an input of 1 gives
         // velocity (3.5, 12.3).
-        RequiereForce = new Vector2(XaxisForce * 3.5f, YaxisForce);
-        _ballRigidbody.velocity = RequiereForce;
+        RequiredForce = new Vector2(XaxisForce * 3.5f, YaxisForce);
+        _ballRigidbody.velocity = RequiredForce;
         // After 2.1 seconds of flight the ball fades out and stops colliding.
         yield return new WaitForSeconds(2.1f);
         _ballAnimator.SetTrigger("Disappear");

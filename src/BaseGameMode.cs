@@ -62,7 +62,7 @@ public abstract class BaseGameMode
     public virtual void StartGame()
     {
         GameDelegate.Init();
-        GameDelegate.HidenResults();
+        GameDelegate.HideResults();
 
         LatestScore = 0;
 

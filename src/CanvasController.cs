@@ -317,7 +317,7 @@ public class CanvasController : MonoBehaviour, ICanvas
     /// A spin costs stars and is ignored while one is running; with too few stars the buy-stars
     /// panel opens instead.
     /// </summary>
-    public void SpinRpulette()
+    public void SpinRoulette()
     {
         bool isEnough = GameData.Instance.Starts >= Parameters.PriceForSpin;
 

@@ -106,7 +106,7 @@ public class Constants
     /// Default Values for Firebase Remote Config
     /// </summary>
     /// <returns></returns>
-	public static Dictionary<string, object> DefautlsValuesFireBaseRemoteConfig()
+	public static Dictionary<string, object> DefaultValuesFirebaseRemoteConfig()
 	{
 		Dictionary<string, object> defaults = new Dictionary<string, object>();
 

@@ -35,15 +35,15 @@ public class EndlessMode : BaseGameMode
 
    		GameData.Instance.TotalScoreEndless = TotalScore;
 
-   		int intialLevel =  TotalScore / Parameters.PointsForLevel;
-     	if(intialLevel > CurrentLevel){
-     		CurrentLevel = intialLevel;
+   		int level =  TotalScore / Parameters.PointsForLevel;
+     	if(level > CurrentLevel){
+     		CurrentLevel = level;
 
      		GameDelegate.StarsForNewLevel();
 
      	}
-     	GameDelegate.ShowResults(LatestScore,GameData.Instance.BestScoreEndlessMode,intialLevel,GameMode.Endless);
-     	GameDelegate.RequestRateUs(intialLevel);
+     	GameDelegate.ShowResults(LatestScore,GameData.Instance.BestScoreEndlessMode,level,GameMode.Endless);
+     	GameDelegate.RequestRateUs(level);
 
    		ResetGame();
    }

@@ -102,7 +102,7 @@ public class EventClickController : MonoBehaviour, IEventClick
     public void OnClickSpin()
     {
         PlaySoundClick();
-        CanvasDelegate.SpinRpulette();
+        CanvasDelegate.SpinRoulette();
     }
 
     public void OnClickTimeChallengeMode()

@@ -10,9 +10,9 @@ public class GameConfig
 {
     private static GameConfig _instance;
 
-    public EventHandler OnReciveNotificationRateUs { get; set; }
+    public EventHandler OnReceiveNotificationRateUs { get; set; }
 
-    public EventHandler OnReciveNotificationRewarded { get; set; }
+    public EventHandler OnReceiveNotificationRewarded { get; set; }
 
     private DependencyStatus dependencyStatus = DependencyStatus.UnavailableOther;
 
@@ -100,18 +100,18 @@ public class GameConfig
             {
                 MessageManager.Build.ShowMessage("CONGRATS!", "You collected " + parseValueRewarded + " stars! Enjoy!", "Continue", () =>
                 {
-                    if (OnReciveNotificationRewarded != null)
+                    if (OnReceiveNotificationRewarded != null)
                     {
-                        OnReciveNotificationRewarded(parseValueRewarded, EventArgs.Empty);
+                        OnReceiveNotificationRewarded(parseValueRewarded, EventArgs.Empty);
                     }
                 });
 
             }
             else if (parseValueRate)
             {
-                if (OnReciveNotificationRateUs != null)
+                if (OnReceiveNotificationRateUs != null)
                 {
-                    OnReciveNotificationRateUs(true, EventArgs.Empty);
+                    OnReceiveNotificationRateUs(true, EventArgs.Empty);
                 }
             }
         };
@@ -119,13 +119,13 @@ public class GameConfig
 
     public void InitFirebaseDefaultValues()
     {
-        FirebaseRemoteConfig.SetDefaults(Constants.DefautlsValuesFireBaseRemoteConfig());
+        FirebaseRemoteConfig.SetDefaults(Constants.DefaultValuesFirebaseRemoteConfig());
     }
 
-    public void AddFirebaseDefaultValues(Dictionary<string, object> newsDefaults)
+    public void AddFirebaseDefaultValues(Dictionary<string, object> newDefaults)
     {
-        Dictionary<string, object> defaults = Constants.DefautlsValuesFireBaseRemoteConfig();
-        foreach (KeyValuePair<string, object> item in newsDefaults)
+        Dictionary<string, object> defaults = Constants.DefaultValuesFirebaseRemoteConfig();
+        foreach (KeyValuePair<string, object> item in newDefaults)
         {
             defaults.Add(item.Key, item.Value);
         }

@@ -34,12 +34,12 @@ public class GameController : MonoBehaviour, IGame
 
         GameConfig.Game.EnablePurchase(Parameters.InAppPurchasesList);
 
-        GameConfig.Game.OnReciveNotificationRewarded += OnReciveNotificationRewarded_event;
-        GameConfig.Game.OnReciveNotificationRateUs += OnReciveNotificationRateUs_event;
+        GameConfig.Game.OnReceiveNotificationRewarded += OnReceiveNotificationRewarded_event;
+        GameConfig.Game.OnReceiveNotificationRateUs += OnReceiveNotificationRateUs_event;
 
         // These defaults are stored as strings and stay in effect until fetched remote values
         // replace them.
-        SetFirebaseDefautlValues();
+        SetFirebaseDefaultValues();
 
 
         // The static instance is set only here, in Start, so other objects' Awake calls still see
@@ -50,7 +50,7 @@ public class GameController : MonoBehaviour, IGame
         AdsManager.Build.RequestBanner(!GameData.Instance.NoAds);
 
         Purchaser.Build.OnLoading += OnLoadingPurchase;
-        Purchaser.Build.OnRestorePruchase += OnRestorePurchase;
+        Purchaser.Build.OnRestorePurchase += OnRestorePurchase;
         Purchaser.Build.OnProcessPurchase += OnProcessPurchase;
 
         // Custom ads are requested only once the player has scored more than 10 in either mode,
@@ -100,17 +100,17 @@ public class GameController : MonoBehaviour, IGame
     /// The notification sends the star count as the sender object, so it must be a boxed int or the
     /// cast throws.
     /// </summary>
-    public void OnReciveNotificationRewarded_event(System.Object sender, EventArgs arg)
+    public void OnReceiveNotificationRewarded_event(System.Object sender, EventArgs arg)
     {
         AddStar((int) sender);
     }
 
-    public void OnReciveNotificationRateUs_event(System.Object sender, EventArgs arg)
+    public void OnReceiveNotificationRateUs_event(System.Object sender, EventArgs arg)
     {
         MessageManager.Build.ShowRate(() => { }, () => { }, () => { GameData.Instance.NotShowRateUs = true; });
     }
 
-    private void SetFirebaseDefautlValues()
+    private void SetFirebaseDefaultValues()
     {
         var defaults = new Dictionary<string, object>();
         defaults.Add(Parameters.GameoversBeforeAdsKey, "10");
@@ -208,7 +208,7 @@ public class GameController : MonoBehaviour, IGame
         AdsManager.Build.RequestBanner(!GameData.Instance.NoAds);
     }
 
-    public void HidenResults()
+    public void HideResults()
     {
         Canvas.CloseResultPanel();
     }

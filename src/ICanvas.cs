@@ -7,7 +7,7 @@ public interface ICanvas
     void OpenPanel(Panels panel);
     void ClosePanel(Panels panel);
     void ActionMenuClick();
-    void SpinRpulette();
+    void SpinRoulette();
     void OpenPresent();
     void SetMute();
 }

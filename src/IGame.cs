@@ -11,9 +11,9 @@ public interface IGame
     void PlayGame();
     void SetMute(bool mute);
     void ShowResults(int latestPoints, int bestScore, int level, GameMode mode);
-    void HidenResults();
+    void HideResults();
     void UpdateCurrentPoints(int points);
-    void AddPoints(int points, bool perfectShoo);
+    void AddPoints(int points, bool perfectShoot);
     /// <summary>
     /// Both source flags default to false, so star awards from an objective or the roulette must
     /// pass them explicitly to be told apart.

@@ -5,17 +5,17 @@ using UnityEngine;
 /// </summary>
 public class PrefabAddPointObject
 {
-    bool isAvailabe;
+    bool isAvailable;
     public bool IsAvailable
     {
         get
         {
-            return isAvailabe;
+            return isAvailable;
         }
 
         set
         {
-            isAvailabe = value;
+            isAvailable = value;
         }
     }
     public GameObject Prefab

@@ -5,20 +5,20 @@ using UnityEngine;
 /// </summary>
 public class PrefabBallObject
 {
-    bool isAvailabe;
+    bool isAvailable;
     public bool IsAvailable
     {
         get
         {
-            return isAvailabe;
+            return isAvailable;
         }
 
         set
         {
-            isAvailabe = value;
+            isAvailable = value;
             // Available objects are hidden and taken ones shown, so the flag and active state
             // never diverge.
-            Prefab.SetActive(!isAvailabe);
+            Prefab.SetActive(!isAvailable);
             if (value)
             {
                 // Returning a ball to the pool clears its physics and scoring state before reuse.

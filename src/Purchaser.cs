@@ -13,7 +13,7 @@ public class Purchaser : IStoreListener
     List<InAppPurchases> ProductsList { get; set; }
 
     public EventHandler OnProcessPurchase;
-    public EventHandler OnRestorePruchase;
+    public EventHandler OnRestorePurchase;
     public EventHandler OnLoading;
 
     private static IStoreController StoreController;
@@ -33,9 +33,9 @@ public class Purchaser : IStoreListener
         }
     }
 
-    public void Start(List<InAppPurchases> productsLis)
+    public void Start(List<InAppPurchases> productsList)
     {
-        ProductsList = productsLis;
+        ProductsList = productsList;
         IsBuying = false;
         if (StoreController == null)
         {
@@ -131,9 +131,9 @@ public class Purchaser : IStoreListener
             Debug.Log("RestorePurchases FAIL. Not supported on this platform. Current = " + Application.platform);
         }
 
-        if (OnRestorePruchase != null)
+        if (OnRestorePurchase != null)
         {
-            OnRestorePruchase(null, EventArgs.Empty);
+            OnRestorePurchase(null, EventArgs.Empty);
         }
     }
 

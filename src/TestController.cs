@@ -17,8 +17,8 @@ public class TestController : MonoBehaviour
         };
         GameConfig.Game.Start();
         GameConfig.Game.EnablePurchase(ProductsList);
-        GameConfig.Game.OnReciveNotificationRewarded += OnReciveNotificationRewarded_event;
-        GameConfig.Game.OnReciveNotificationRateUs += OnReciveNotificationRateUs_event;
+        GameConfig.Game.OnReceiveNotificationRewarded += OnReceiveNotificationRewarded_event;
+        GameConfig.Game.OnReceiveNotificationRateUs += OnReceiveNotificationRateUs_event;
     }
 
     // Update is called once per frame
@@ -29,13 +29,13 @@ public class TestController : MonoBehaviour
 
     // FUNCIONES DE GAME FULL //
 
-    public void OnReciveNotificationRewarded_event(System.Object sender, EventArgs arg)
+    public void OnReceiveNotificationRewarded_event(System.Object sender, EventArgs arg)
     {
         int rewarded = (int)sender;
         Debug.Log("WIN " + rewarded);
     }
 
-    public void OnReciveNotificationRateUs_event(System.Object sender, EventArgs arg)
+    public void OnReceiveNotificationRateUs_event(System.Object sender, EventArgs arg)
     {
         MessageManager.Build.ShowRate(() => { }, () => { }, () => { });
     }

@@ -73,15 +73,15 @@ public class TimeChallengeMode : BaseGameMode
 
    		GameData.Instance.TotalScoreTimeChallenge = TotalScore;
 
-   		int intialLevel =  TotalScore / Parameters.PointsForLevel;
-     	if(intialLevel > CurrentLevel){
-     		CurrentLevel = intialLevel;
+   		int level =  TotalScore / Parameters.PointsForLevel;
+     	if(level > CurrentLevel){
+     		CurrentLevel = level;
 
      		GameDelegate.StarsForNewLevel();
      	}
 
-   		GameDelegate.ShowResults(LatestScore,GameData.Instance.BestScoreTimeChallengeMode,intialLevel,GameMode.TimeChallenge);
-   		GameDelegate.RequestRateUs(intialLevel);
+   		GameDelegate.ShowResults(LatestScore,GameData.Instance.BestScoreTimeChallengeMode,level,GameMode.TimeChallenge);
+   		GameDelegate.RequestRateUs(level);
    		ResetGame();
    		GameController.Instance.StartCoroutine(GameOverEnumerator());
    }
