@@ -213,7 +213,7 @@ public class Player
             var watch = GameObject.Find("WatchImage").GetComponent<Image>();
             Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "level bar {0:0.00}, watch {1:0.00}{2}", GameObject.Find("LevelBar").GetComponent<Image>().fillAmount,
                 watch.fillAmount, watch.color.a == 0 ? " (hidden)" : ""));
-            Console.WriteLine("stars " + GameData.Instance.Starts + ", score " + GameController.Instance.CurrentGameMode.LatestScore
+            Console.WriteLine("stars " + GameData.Instance.Stars + ", score " + GameController.Instance.CurrentGameMode.LatestScore
                 + ", mode " + GameData.Instance.CurrentMode + ", ball " + GameData.Instance.CurrentBall.ImageBall.name + ", target " + GameData.Instance.CurrentObjetive.ImageObjetive.name
                 + ", sound button " + GameObject.Find("SoundButton").GetComponent<Image>().sprite.name);
         }

@@ -21,7 +21,7 @@ public abstract class BaseGameMode
     protected int CurrentLevel { get; set; }
     public bool ControlTouchInBall { get; set; }
     protected float XaxisForce { get; set; }
-    public int RandomNumberForStarts { get; set; }
+    public int RandomNumberForStars { get; set; }
 
     /// <summary>
     /// Each write pushes the score to the UI through the delegate.

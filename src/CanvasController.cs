@@ -196,10 +196,10 @@ public class CanvasController : MonoBehaviour, ICanvas
                 // The daily gift is offered on first visit, then only once 24 hours have passed
                 // since the last claim; for example a claim at 10:00 unlocks at 10:00 the next
                 // day.
-                if (GameData.Instance.IsFirsTime)
+                if (GameData.Instance.IsFirstTime)
                 {
                     EnablePresentButton(true);
-                    GameData.Instance.IsFirsTime = false;
+                    GameData.Instance.IsFirstTime = false;
                 }
                 else
                 {
@@ -319,7 +319,7 @@ public class CanvasController : MonoBehaviour, ICanvas
     /// </summary>
     public void SpinRoulette()
     {
-        bool isEnough = GameData.Instance.Starts >= Parameters.PriceForSpin;
+        bool isEnough = GameData.Instance.Stars >= Parameters.PriceForSpin;
 
         if(isEnough)
         {
@@ -331,7 +331,7 @@ public class CanvasController : MonoBehaviour, ICanvas
                 MenuButton.interactable = false;
                 RouletteBackButton.interactable = false;
                 RouletteStarsButton.interactable = false;
-                GameData.Instance.Starts -= Parameters.PriceForSpin;
+                GameData.Instance.Stars -= Parameters.PriceForSpin;
                 UpdateStars();
             }
         }
@@ -580,7 +580,7 @@ public class CanvasController : MonoBehaviour, ICanvas
 
     public void UpdateStars()
     {
-        string strStar = "X" +  GameData.Instance.Starts.ToString();
+        string strStar = "X" +  GameData.Instance.Stars.ToString();
         StarText.text = strStar;
         StarsMenuText.text = strStar;
         StarsRouletteText.text = strStar;
@@ -596,7 +596,7 @@ public class CanvasController : MonoBehaviour, ICanvas
     /// The star counter always refreshes; the flying star only plays for stars earned from a
     /// target.
     /// </summary>
-    public void AddStart(Transform parent, bool fromObjetive)
+    public void AddStar(Transform parent, bool fromObjetive)
     {
         UpdateStars();
         if (fromObjetive)

@@ -22,7 +22,7 @@ public class EndlessMode : BaseGameMode
    public override void StartGame()
    {
    		base.StartGame();
-   		RandomNumberForStarts = UnityEngine.Random.Range(5,9);
+   		RandomNumberForStars = UnityEngine.Random.Range(5,9);
    }
 
    public override void GameOver()

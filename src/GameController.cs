@@ -181,13 +181,13 @@ public class GameController : MonoBehaviour, IGame
     /// Stars are shown flying from the current target, so this needs a live mode with a target
     /// object.
     /// </summary>
-    public void AddStar(int starts, bool fromObjetive = false, bool fromRoulette = false)
+    public void AddStar(int stars, bool fromObjetive = false, bool fromRoulette = false)
     {
         SoundDelegate.PlayStarSound();
 
-        GameData.Instance.Starts += starts;
+        GameData.Instance.Stars += stars;
 
-        Canvas.AddStart(CurrentGameMode.CurrentObjetive.transform, fromObjetive);
+        Canvas.AddStar(CurrentGameMode.CurrentObjetive.transform, fromObjetive);
 
         // Every Parameters.ConsecutiveRouletteItemStarsForShowVideo star rewards from the roulette
         // trigger one interstitial, and then the counter starts again.
@@ -272,12 +272,12 @@ public class GameController : MonoBehaviour, IGame
     /// <summary>
     /// The remainder is taken from the score before the points from this hit are counted, because
     /// the mode updates LatestScore only after this call returns. For example, with
-    /// RandomNumberForStarts 7 and LatestScore 15 the remainder is 1, so only a perfect shot earns
+    /// RandomNumberForStars 7 and LatestScore 15 the remainder is 1, so only a perfect shot earns
     /// the bonus star.
     /// </summary>
     public void AddPoints(int points, bool perfectShoot)
     {
-        var mod = CurrentGameMode.LatestScore % CurrentGameMode.RandomNumberForStarts;
+        var mod = CurrentGameMode.LatestScore % CurrentGameMode.RandomNumberForStars;
 
 
         if (perfectShoot)
@@ -285,7 +285,7 @@ public class GameController : MonoBehaviour, IGame
             CountConsecutivePerfectShoot++;
             // A perfect shot can earn two stars at once, one for the streak and one for the
             // remainder.
-            if (CountConsecutivePerfectShoot >= Parameters.ConsecutivePerfectShootsForOneStart)
+            if (CountConsecutivePerfectShoot >= Parameters.ConsecutivePerfectShootsForOneStar)
             {
                 AddStar(1, true);
                 CountConsecutivePerfectShoot = 0;

@@ -36,7 +36,7 @@ public class GameData
 	/// Controla las Estrellas totales que contiene el jugador.
 	/// </summary>
 	/// <value>Numero total de estrellas disponibles del jugador</value>
-	public int Starts {
+	public int Stars {
 		get {
             return Data.Starts;
 		}
@@ -310,7 +310,7 @@ public class GameData
     /// Obtiene si se mostró la bienvenida
     /// </summary>
     /// <value><c>true</c> if this instance is first time; otherwise, <c>false</c>.</value>
-    public bool IsFirsTime
+    public bool IsFirstTime
     {
     	get{ return Data.IsFirsTime;  }
     	set{

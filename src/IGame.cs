@@ -18,7 +18,7 @@ public interface IGame
     /// Both source flags default to false, so star awards from an objective or the roulette must
     /// pass them explicitly to be told apart.
     /// </summary>
-    void AddStar(int starts, bool fromObjetive = false, bool fromRoulette = false);
+    void AddStar(int stars, bool fromObjetive = false, bool fromRoulette = false);
     void RequestInterstitial();
     void RequestCurrency();
     void RequestRateUs(int level);

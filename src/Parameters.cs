@@ -82,7 +82,7 @@ public static class Parameters
     public static float TimeForNextBall = 0.25f;
     public static float TimeToTimeChallenge = 20;
     public static float TimeScale = 2.8f;
-    public static int ConsecutivePerfectShootsForOneStart = 3;
+    public static int ConsecutivePerfectShootsForOneStar = 3;
     public static int ConsecutiveRouletteItemStarsForShowVideo = 3;
     public static int PriceForSpin = 100;
     public static int PresentStars = 50;

@@ -29,7 +29,7 @@ public class TimeChallengeMode : BaseGameMode
    public override void StartGame()
    {
    		base.StartGame();
-   		RandomNumberForStarts = UnityEngine.Random.Range(10,16);
+   		RandomNumberForStars = UnityEngine.Random.Range(10,16);
    }
    
    public override void PauseGame()

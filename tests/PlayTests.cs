@@ -30,7 +30,7 @@ public class PlayTests : GameTest
         Assert.Contains("GameLog - Active RemoteConfig", Printed);
         Assert.Contains("OnInitialized: PASS", Printed);
         Assert.Contains("[ads] banner shown", Printed);
-        Assert.Equal(100, GameData.Instance.Starts);
+        Assert.Equal(100, GameData.Instance.Stars);
         Assert.Equal(0, GameData.Instance.CurrentBall.Number);
         Assert.Equal(0, GameData.Instance.CurrentObjetive.Number);
         Assert.Equal(GameMode.Endless, GameData.Instance.CurrentMode);
@@ -139,28 +139,28 @@ public class PlayTests : GameTest
     public void AddPointsGivesStarsForStreaksAndRemainders()
     {
         Start();
-        Mode.RandomNumberForStarts = 7;
+        Mode.RandomNumberForStars = 7;
         Mode.LatestScore = 3;
         GameController.Instance.AddPoints(2, true);
         GameController.Instance.AddPoints(2, true);
-        Assert.Equal(100, GameData.Instance.Starts);
+        Assert.Equal(100, GameData.Instance.Stars);
         GameController.Instance.AddPoints(2, true);
-        Assert.Equal(101, GameData.Instance.Starts);
+        Assert.Equal(101, GameData.Instance.Stars);
 
         GameController.Instance.AddPoints(2, true);
         GameController.Instance.AddPoints(1, false);
         GameController.Instance.AddPoints(2, true);
         GameController.Instance.AddPoints(2, true);
-        Assert.Equal(101, GameData.Instance.Starts);
+        Assert.Equal(101, GameData.Instance.Stars);
 
         Mode.LatestScore = 14;
         GameController.Instance.AddPoints(1, false);
-        Assert.Equal(102, GameData.Instance.Starts);
+        Assert.Equal(102, GameData.Instance.Stars);
         Mode.LatestScore = 15;
         GameController.Instance.AddPoints(1, false);
-        Assert.Equal(102, GameData.Instance.Starts);
+        Assert.Equal(102, GameData.Instance.Stars);
         GameController.Instance.AddPoints(2, true);
-        Assert.Equal(103, GameData.Instance.Starts);
+        Assert.Equal(103, GameData.Instance.Stars);
 
         for (var i = 0; i < 5; i++)
         {
@@ -222,12 +222,12 @@ public class PlayTests : GameTest
         GameData.Instance.TotalScoreEndless = 498;
         Start();
         Run(Shot, "hit 0.5", Shot, "wait 3");
-        Assert.Equal(150, GameData.Instance.Starts);
+        Assert.Equal(150, GameData.Instance.Stars);
         Assert.Contains("text Level: Level 1", Run("show"));
         Assert.Equal(0, GameObject.Find("LevelBar").GetComponent<Image>().fillAmount);
 
         Run(Shot, "hit 0.5", Shot, "wait 3");
-        Assert.Equal(150, GameData.Instance.Starts);
+        Assert.Equal(150, GameData.Instance.Stars);
         Assert.Equal(0.004f, GameObject.Find("LevelBar").GetComponent<Image>().fillAmount);
     }
 
@@ -257,7 +257,7 @@ public class PlayTests : GameTest
     {
         Start();
         var data = new GameData();
-        Assert.True(data.IsFirsTime);
+        Assert.True(data.IsFirstTime);
         Assert.False(data.NoAds);
         Assert.Single(data.GetMyBalls);
         Assert.Single(data.GetMyObjetives);
@@ -267,8 +267,8 @@ public class PlayTests : GameTest
         Assert.Equal(42, data.GetAvailableObjetives.Count);
         Assert.Equal(26, data.GetAvailableSpecialObjetives.Count);
 
-        GameData.Instance.Starts = 7;
-        Assert.Equal(7, new GameData().Starts);
+        GameData.Instance.Stars = 7;
+        Assert.Equal(7, new GameData().Stars);
         Assert.True(System.IO.File.Exists(SaveFolder + "/kys.dat"));
     }
 

@@ -60,7 +60,7 @@ public class RouletteTests : GameTest
         Assert.True(GameController.Instance.CurrentGameMode.CurrentObjetive.GetComponent<ObjetiveController>().Pause);
 
         Run("click OnClickSpin");
-        Assert.Equal(0, GameData.Instance.Starts);
+        Assert.Equal(0, GameData.Instance.Stars);
         Assert.Equal("disabled buttons: OnClickMenu OnClickBack OnClickBuyStars", Shown("disabled buttons:"));
         Stop(2);
         var ball = GameData.Instance.CurrentBall.ImageBall.name;
@@ -80,9 +80,9 @@ public class RouletteTests : GameTest
     {
         Start();
         Run("click OnClikRoulette", "click OnClickPresent", "wait 1.2");
-        Assert.Equal(100, GameData.Instance.Starts);
+        Assert.Equal(100, GameData.Instance.Stars);
         Run("wait 0.1");
-        Assert.Equal(150, GameData.Instance.Starts);
+        Assert.Equal(150, GameData.Instance.Stars);
         Assert.Contains("OnClickPresent", Shown("disabled buttons:"));
         Assert.True((DateTime.Now - GameData.Instance.LastPresentDate).TotalMinutes < 1);
     }
@@ -140,7 +140,7 @@ public class RouletteTests : GameTest
     public void EachSegmentGivesItsPrize()
     {
         Start();
-        GameData.Instance.Starts = 1000;
+        GameData.Instance.Stars = 1000;
         Run("click OnClikRoulette");
         Spin(1);
         Assert.StartsWith("SObjetive_", GameData.Instance.CurrentObjetive.ImageObjetive.name);
@@ -160,13 +160,13 @@ public class RouletteTests : GameTest
     public void StarPrizeKeepsTheWheelOpen()
     {
         Start();
-        GameData.Instance.Starts = 300;
+        GameData.Instance.Stars = 300;
         Run("click OnClikRoulette");
         Spin(3);
         Run("wait 1");
-        Assert.Equal(200, GameData.Instance.Starts);
+        Assert.Equal(200, GameData.Instance.Stars);
         Run("wait 0.1");
-        Assert.Equal(400, GameData.Instance.Starts);
+        Assert.Equal(400, GameData.Instance.Stars);
         Assert.Equal("open panels: RoulettePanel", Shown("open panels:"));
         Assert.True(GameObject.Find("SpinButton").GetComponent<Animator>().GetBool("Appear"));
 
@@ -221,15 +221,15 @@ public class RouletteTests : GameTest
 
         Run("click OnClikRoulette", "click OnClickCustomize", "click OnClickBack");
         Assert.Equal("open panels: RoulettePanel", Shown("open panels:"));
-        GameData.Instance.Starts = 99;
+        GameData.Instance.Stars = 99;
         Run("click OnClickSpin");
         Assert.Equal("open panels: BuyStarsPanel", Shown("open panels:"));
         Run("click OnClickBack");
         Assert.Equal("open panels: RoulettePanel", Shown("open panels:"));
 
-        GameData.Instance.Starts = 250;
+        GameData.Instance.Stars = 250;
         Run("click OnClickSpin", "click OnClickSpin");
-        Assert.Equal(150, GameData.Instance.Starts);
+        Assert.Equal(150, GameData.Instance.Stars);
     }
 
     /// <summary>
@@ -266,7 +266,7 @@ public class RouletteTests : GameTest
         GameData.Instance.LastPresentDate = DateTime.Now;
         Run("click OnClikRoulette");
         Assert.DoesNotContain("OnClickPresent", Shown("disabled buttons:"));
-        Assert.False(GameData.Instance.IsFirsTime);
+        Assert.False(GameData.Instance.IsFirstTime);
 
         GameData.Instance.LastPresentDate = DateTime.Now.AddHours(-24).AddMinutes(1);
         Run("click OnClickBack", "click OnClikRoulette");

@@ -45,15 +45,15 @@ public class StoreAndAdsTests : GameTest
         Assert.Contains("[store] purchase started: com.melvotix.kys.wallballshot.300stars\n[loading indicator on]", unpaid);
         Assert.Contains("[store] purchase declined", unpaid);
         Assert.EndsWith("[loading indicator off]\n", unpaid);
-        Assert.Equal(100, GameData.Instance.Starts);
+        Assert.Equal(100, GameData.Instance.Stars);
 
         StoreController.Pays = true;
         Run("click OnClickBuyOption1", "wait 0.1", "click OnClickBuyOption2", "wait 0.1", "click OnClickBuyOption3", "wait 0.1");
-        Assert.Equal(100 + 300 + 700 + 1500, GameData.Instance.Starts);
+        Assert.Equal(100 + 300 + 700 + 1500, GameData.Instance.Stars);
         var noAds = Run("click OnClickBuyOption4", "wait 0.1");
         Assert.True(GameData.Instance.NoAds);
         Assert.Contains("[ads] banner gone", noAds);
-        Assert.Equal(2600, GameData.Instance.Starts);
+        Assert.Equal(2600, GameData.Instance.Stars);
         var before = Printed.Length;
         AdsManager.Build.RequestBanner(true);
         Assert.Contains("[ads] banner shown", Printed.Substring(before));
@@ -87,7 +87,7 @@ public class StoreAndAdsTests : GameTest
         Start();
         StoreController.Pays = true;
         var paid = Run("click OnClickBuyOption1", "click OnClickBuyOption2", "wait 0.1");
-        Assert.Equal(400, GameData.Instance.Starts);
+        Assert.Equal(400, GameData.Instance.Stars);
         Assert.Equal(1, Count(paid, "ProcessPurchase: PASS"));
         Assert.Equal(2, Count(paid, "[loading indicator on]"));
         Assert.EndsWith("[loading indicator off]\n", paid);
@@ -99,9 +99,9 @@ public class StoreAndAdsTests : GameTest
         Start();
         Assert.Contains("[ads] rewarded video shown", Run("click OnClickFreeStars"));
         Assert.Contains("OnClickFreeStars is disabled", Run("wait 1", "click OnClickFreeStars"));
-        Assert.Equal(100, GameData.Instance.Starts);
+        Assert.Equal(100, GameData.Instance.Stars);
         Run("wait 0.1");
-        Assert.Equal(120, GameData.Instance.Starts);
+        Assert.Equal(120, GameData.Instance.Stars);
         Assert.Contains("OnClickFreeStars is disabled", Run("wait 11.2", "click OnClickFreeStars"));
         Assert.Contains("[ads] rewarded video shown", Run("wait 0.3", "click OnClickFreeStars"));
     }
@@ -113,10 +113,10 @@ public class StoreAndAdsTests : GameTest
         AdsManager.Build.OnRewardGrantedEvent(AdsManager.RewardState.Fail, EventArgs.Empty);
         AdsManager.Build.OnRewardGrantedEvent(AdsManager.RewardState.Canceled, EventArgs.Empty);
         Run("wait 2");
-        Assert.Equal(100, GameData.Instance.Starts);
+        Assert.Equal(100, GameData.Instance.Stars);
         AdsManager.Build.OnRewardGrantedEvent(AdsManager.RewardState.Correct, EventArgs.Empty);
         Run("wait 2");
-        Assert.Equal(120, GameData.Instance.Starts);
+        Assert.Equal(120, GameData.Instance.Stars);
     }
 
     /// <summary>
@@ -196,7 +196,7 @@ public class StoreAndAdsTests : GameTest
         Start();
         Assert.Contains("[popup] CONGRATS!: You collected 30 stars! Enjoy!  [Continue]", Run("notify rewarded=30"));
         Run("answer Continue");
-        Assert.Equal(130, GameData.Instance.Starts);
+        Assert.Equal(130, GameData.Instance.Stars);
 
         Assert.Contains("[popup] Rate Us:", Run("notify rate=true"));
         Run("answer Rate Us");
