@@ -67,9 +67,9 @@ public class Constants
     }
 
     /// <summary>
-    /// App Flayer Key
+    /// AppsFlyer Key
     /// </summary>
-    public static string AppFlayerKey
+    public static string AppsFlyerKey
     {
         get { return Data.AppFlayerKey; }
     }
@@ -77,7 +77,7 @@ public class Constants
     /// <summary>
     /// Id iOS App
     /// </summary>
-    public static string AppFlayerAppIdiOS
+    public static string AppsFlyerAppIdiOS
     {
         get { return Data.IOS_Id; }
     }

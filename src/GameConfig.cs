@@ -36,7 +36,7 @@ public class GameConfig
         Debug.Log("GameLog - Start");
         FirebaseAnalytics.LogEvent("SA_start_app");
         Constants.LoadGameData();
-        InitAppsFlayer();
+        InitAppsFlyer();
         InitFirebaseRemoteConfig();
         InitFirebaseAnalytics();
         InitFirebaseMessaging();
@@ -132,11 +132,11 @@ public class GameConfig
         FirebaseRemoteConfig.SetDefaults(defaults);
     }
 
-    void InitAppsFlayer()
+    void InitAppsFlyer()
     {
-        Debug.Log("GameLog - Init AppsFlayer");
-        AppsFlyer.setAppsFlyerKey(Constants.AppFlayerKey);
+        Debug.Log("GameLog - Init AppsFlyer");
+        AppsFlyer.setAppsFlyerKey(Constants.AppsFlyerKey);
         AppsFlyer.setAppID(Constants.PackageName);
-        AppsFlyer.init(Constants.AppFlayerKey, "AppsFlyerTrackerCallbacks");
+        AppsFlyer.init(Constants.AppsFlyerKey, "AppsFlyerTrackerCallbacks");
     }
 }

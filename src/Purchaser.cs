@@ -172,7 +172,7 @@ public class Purchaser : IStoreListener
                 OnProcessPurchase(inAppProduct, EventArgs.Empty);
             }
             FirebaseAnalytics.LogEvent("SA_IAP_" + inAppProduct.Definition.id);
-            SetAppFlyer(inAppProduct);
+            SetAppsFlyer(inAppProduct);
         }
         IsBuying = false;
         return PurchaseProcessingResult.Complete;
@@ -200,7 +200,7 @@ public class Purchaser : IStoreListener
         return ProductsList.Single(x => x.Definition.id == id);
     }
 
-    private void SetAppFlyer(InAppPurchases product)
+    private void SetAppsFlyer(InAppPurchases product)
     {
         AppsFlyer.validateReceipt(product.Definition.id, null, null, product.Price.ToString(), null,
             null);
