@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class AddPointContainer
 {
     static AddPointContainer _instance;
-    private List<PrefabAddPointObject> ListPreLoadStar;
+    private List<PrefabAddPointObject> ListPreLoadPoint;
 
     public static AddPointContainer Instance
     {
@@ -21,15 +21,15 @@ public class AddPointContainer
 
     public void Init()
     {
-        ListPreLoadStar = new List<PrefabAddPointObject>();
+        ListPreLoadPoint = new List<PrefabAddPointObject>();
         for (int i = 0; i < 10; i++)
         {
-            PrefabAddPointObject prefabBallObject = new PrefabAddPointObject
+            PrefabAddPointObject prefabAddPointObject = new PrefabAddPointObject
             {
                 Prefab = GameObject.Instantiate(PrefabManager.GetPointAnimation()),
                 IsAvailable = true
             };
-            ListPreLoadStar.Add(prefabBallObject);
+            ListPreLoadPoint.Add(prefabAddPointObject);
         }
        
     }
@@ -41,7 +41,7 @@ public class AddPointContainer
     public PrefabAddPointObject Use(int point,Transform parent)
     {
         PrefabAddPointObject temp = null;
-        foreach (PrefabAddPointObject item in ListPreLoadStar)
+        foreach (PrefabAddPointObject item in ListPreLoadPoint)
         {
             if (item.IsAvailable == true)
             {
@@ -52,8 +52,8 @@ public class AddPointContainer
         }
         // Moves the taken pop-up to the end of the list, so the next search reaches pop-ups that
         // have been idle longer first.
-        ListPreLoadStar.Remove(temp);
-        ListPreLoadStar.Insert(ListPreLoadStar.Count, temp);
+        ListPreLoadPoint.Remove(temp);
+        ListPreLoadPoint.Insert(ListPreLoadPoint.Count, temp);
 
         temp.Prefab.transform.SetParent(parent);
         var text = temp.Prefab.GetComponent<Text>();
@@ -71,11 +71,11 @@ public class AddPointContainer
     /// <summary>
     /// Matches by object identity and ignores objects not in the pool. The pop-up keeps its parent.
     /// </summary>
-    public void Release(GameObject star)
+    public void Release(GameObject point)
     {
-        foreach (PrefabAddPointObject item in ListPreLoadStar)
+        foreach (PrefabAddPointObject item in ListPreLoadPoint)
         {
-            if (star.Equals(item.Prefab))
+            if (point.Equals(item.Prefab))
             {
                 item.IsAvailable = true;
                 break;

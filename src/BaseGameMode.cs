@@ -138,10 +138,10 @@ public abstract class BaseGameMode
     public virtual void ClearGame()
     {
         // The loop clears every object tagged "Objetive", which includes the current target.
-        var balls = GameObject.FindGameObjectsWithTag("Objetive");
-        foreach (var ball in balls)
+        var objetives = GameObject.FindGameObjectsWithTag("Objetive");
+        foreach (var objetive in objetives)
         {
-            UnityEngine.Object.Destroy(ball);
+            UnityEngine.Object.Destroy(objetive);
         }
         CurrentShadow.Prefab.GetComponent<Animator>().Rebind();
         Score = 0;

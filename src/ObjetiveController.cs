@@ -85,8 +85,8 @@ public class ObjetiveController : MonoBehaviour
     {
         if (other.CompareTag("Player") && !GameDelegate.IsGameOver)
         {
-            var bcBall = other.gameObject.GetComponent<BallController>();
-            if (bcBall.ReadyToImpact)
+            var ballController = other.gameObject.GetComponent<BallController>();
+            if (ballController.ReadyToImpact)
             {
                 var points = 1;
                 var ballX = other.gameObject.transform.position.x;
@@ -96,7 +96,7 @@ public class ObjetiveController : MonoBehaviour
                 // A perfect hit lands within 0.14 units of the target's centre on the x axis only.
                 // It doubles the points, so a double-point ball scores 4.
                 var perfectShoot = -0.14 <= distanceX && distanceX <= 0.14;
-                if (bcBall.DoublePoint)
+                if (ballController.DoublePoint)
                 {
                     points = 2;
                 }

@@ -24,12 +24,12 @@ public class StarContainer
         ListPreLoadStar = new List<PrefabStarObject>();
         for (int i = 0; i < 5; i++)
         {
-            PrefabStarObject prefabBallObject = new PrefabStarObject
+            PrefabStarObject prefabStarObject = new PrefabStarObject
             {
                 Prefab = GameObject.Instantiate(PrefabManager.GetStar()),
                 IsAvailable = true
             };
-            ListPreLoadStar.Add(prefabBallObject);
+            ListPreLoadStar.Add(prefabStarObject);
         }
     }
 

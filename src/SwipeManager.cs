@@ -40,8 +40,8 @@ public class SwipeManager : MonoBehaviour
 
             if ((currentSwipe.y - firstPressPosition.y) > 0.4f && (Time.time - firstPressTime) <1)
             {
-				Vector2[] mm = { firstPressPosition, currentSwipe };
-                OnSwipeEvent(mm, EventArgs.Empty);
+				Vector2[] positions = { firstPressPosition, currentSwipe };
+                OnSwipeEvent(positions, EventArgs.Empty);
                 firstPressPosition = Vector2.zero;
                 currentSwipe = Vector2.zero;
                 SwipeFlag = false;
