@@ -204,7 +204,7 @@ public class CanvasController : MonoBehaviour, ICanvas
                 else
                 {
                     DateTime lastDate = GameData.Instance.LastPresentDate;
-                    DateTime plus24hours = lastDate.AddHours(24);
+                    DateTime plus24hours = lastDate.AddHours(Parameters.HourForNextPresent);
                     EnablePresentButton(DateTime.Now >= plus24hours);
                 }
 
@@ -306,7 +306,7 @@ public class CanvasController : MonoBehaviour, ICanvas
         // Clamped so a total below the level threshold shows an empty bar rather than a negative
         // fill.
         totalPointsLevel = totalPointsLevel < 0 ? 0 : totalPointsLevel;
-        float fill = (float)totalPointsLevel / (float)Parameters.PointsForLevel;
+        float fill = (float)totalPointsLevel / Parameters.PointsForLevel;
 
         LevelBar.fillAmount = fill;
         LevelText.text = "Level " + level.ToString();

@@ -75,12 +75,9 @@ public class EndlessMode : BaseGameMode
    public override void OnSwipe(Vector2 firstPosition, float xaxisForce)
    {
    		base.OnSwipe(firstPosition,xaxisForce);
-   		if((ControlTouchInBall && !IsPause)){
-   			{
-   			   ShootBall();
-               ControlTouchInBall = false;
-   			}
-               
+   		if(ControlTouchInBall && !IsPause){
+   			ShootBall();
+   			ControlTouchInBall = false;
 		}
    }
 

@@ -362,7 +362,7 @@ public class GameController : MonoBehaviour, IGame
     public void StarsForNewLevel()
     {
         Canvas.StarsForNewLevel();
-        AddStar(50);
+        AddStar(Parameters.StarsForLevel);
     }
 
     public void Loading(bool load)

@@ -29,14 +29,14 @@ public class SwipeManager : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            firstPressPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            firstPressPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             firstPressTime = Time.time;
             SwipeFlag = true;
         }
         
         if (Input.GetMouseButton(0) && SwipeFlag)
         {
-            currentSwipe = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            currentSwipe = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
             if ((currentSwipe.y - firstPressPosition.y) > 0.4f && (Time.time - firstPressTime) <1)
             {

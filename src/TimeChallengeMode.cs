@@ -128,7 +128,7 @@ public class TimeChallengeMode : BaseGameMode
    		base.OnSwipe(firstPosition,xaxisForce);
    		if(!IsGameOver && !IsPause){
 			if(FirstTime){
-   				if((ControlTouchInBall)) {
+   				if(ControlTouchInBall) {
                		ShootBall();
                		ControlTouchInBall = false;
    				}

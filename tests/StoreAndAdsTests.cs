@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// Purchases, restore, ads, the custom ad, push messages, rate-us and the test scene, run from the
-/// start (issue 8).
+/// start.
 /// </summary>
 public class StoreAndAdsTests : GameTest
 {
