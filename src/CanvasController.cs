@@ -352,8 +352,8 @@ public class CanvasController : MonoBehaviour, ICanvas
             case RouletteResults.Ball:
                 // Random.Range with ints excludes the upper bound, so the index stays inside the
                 // available list; an empty list would give index 0.
-                int indexRandom = UnityEngine.Random.Range(0, GameData.Instance.GetAvailableBalls.Count);
-                Ball ball = GameData.Instance.GetAvailableBall(indexRandom);
+                int ballIndex = UnityEngine.Random.Range(0, GameData.Instance.GetAvailableBalls.Count);
+                Ball ball = GameData.Instance.GetAvailableBall(ballIndex);
                 GameData.Instance.CurrentBall = ball;
                 RouleteController.AnimNewItem(ball.ImageBall);
                 // Selection is cleared before adding, because AddBallToList highlights the new
@@ -362,24 +362,24 @@ public class CanvasController : MonoBehaviour, ICanvas
                 AddBallToList(ball);
                 break;
             case RouletteResults.Objetive:
-                int indexRandom1 = UnityEngine.Random.Range(0, GameData.Instance.GetAvailableObjetives.Count);
-                Objetive objetive = GameData.Instance.GetAvailableObjetive(indexRandom1);
+                int objetiveIndex = UnityEngine.Random.Range(0, GameData.Instance.GetAvailableObjetives.Count);
+                Objetive objetive = GameData.Instance.GetAvailableObjetive(objetiveIndex);
                 GameData.Instance.CurrentObjetive = objetive;
                 RouleteController.AnimNewItem(objetive.ImageObjetive);
                 ClearObjetiveSelection();
                 AddObjetiveToList(objetive);
                 break;
             case RouletteResults.SpecialBall:
-                int indexRandom2 = UnityEngine.Random.Range(0, GameData.Instance.GetAvailableSpecialBalls.Count);
-                Ball specialBall = GameData.Instance.GetAvailableSpecialBall(indexRandom2);
+                int specialBallIndex = UnityEngine.Random.Range(0, GameData.Instance.GetAvailableSpecialBalls.Count);
+                Ball specialBall = GameData.Instance.GetAvailableSpecialBall(specialBallIndex);
                 GameData.Instance.CurrentBall = specialBall;
                 RouleteController.AnimNewItem(specialBall.ImageBall);
                 ClearBallSelection();
                 AddBallToList(specialBall);
                 break;
             case RouletteResults.SpecialObjetive:
-                int indexRandom3 = UnityEngine.Random.Range(0, GameData.Instance.GetAvailableSpecialObjetives.Count);
-                Objetive specialObjetive = GameData.Instance.GetAvailableSpecialObjetive(indexRandom3);
+                int specialObjetiveIndex = UnityEngine.Random.Range(0, GameData.Instance.GetAvailableSpecialObjetives.Count);
+                Objetive specialObjetive = GameData.Instance.GetAvailableSpecialObjetive(specialObjetiveIndex);
                 GameData.Instance.CurrentObjetive = specialObjetive;
                 RouleteController.AnimNewItem(specialObjetive.ImageObjetive);
                 ClearObjetiveSelection();
