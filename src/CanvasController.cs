@@ -204,8 +204,8 @@ public class CanvasController : MonoBehaviour, ICanvas
                 else
                 {
                     DateTime lastDate = GameData.Instance.LastPresentDate;
-                    DateTime plus24hours = lastDate.AddHours(Parameters.HourForNextPresent);
-                    EnablePresentButton(DateTime.Now >= plus24hours);
+                    DateTime nextPresentDate = lastDate.AddHours(Parameters.HourForNextPresent);
+                    EnablePresentButton(DateTime.Now >= nextPresentDate);
                 }
 
                 RouleteController.InitRoulette();
